@@ -89,7 +89,7 @@ class CommandGenerator : ICommandBuilder
         return new byte[] { 0x1b, 0x1d, 0x61, alignment };
     }
 
-    public virtual byte[] ClearPrintBuffer()
+    public virtual byte[] GetInitCommand()
     {
         return new byte[] {
                     0x1b, 0x40,             // CP_CLEAR
@@ -438,7 +438,7 @@ class CommandGenerator : ICommandBuilder
     /// Tabs are emulated with spaces, so length is the number of space bytes; 0 gives an empty
     /// array.
     /// </summary>
-    public virtual byte[] GenerateHorizontalTabCommands(uint length) {
+    public virtual byte[] GetCrLfCommand(uint length) {
 
         byte[] commands = new byte[length];
 
@@ -474,13 +474,13 @@ class CommandGenerator : ICommandBuilder
     /// <summary>
     /// Any position not listed yields an empty array, so no cut is sent.
     /// </summary>
-    public byte[] CutPaper(FeedStopPosition type) {
+    public byte[] GetFeedPositionCommand(FeedStopPosition type) {
         switch (type) {
-            case FeedStopPosition.Full:
-            case FeedStopPosition.FullWithFeed:
+            case FeedStopPosition.tearbar:
+            case FeedStopPosition.cutter:
                 return new byte[] { 0x1B, 0x64, 0x74 };
-            case FeedStopPosition.Partial:
-            case FeedStopPosition.Standard:
+            case FeedStopPosition.blackMark:
+            case FeedStopPosition.form:
                 return new byte[] { 0x0C };
         }
         return new byte[0];
@@ -706,7 +706,7 @@ class CommandGenerator : ICommandBuilder
     /// Types 0 and 1 (and below) send a timed buzzer command, type 2 a single-byte signal, and
     /// other types nothing.
     /// </summary>
-    public byte[] GenerateTone(int type, int time, int number) {
+    public byte[] GetOpenCashDrawerCommand(int type, int time, int number) {
 
         if (type <= 1) {
             // Time and count are given in tens, so 250 becomes 25. Each is clamped to 1..127; the
@@ -802,7 +802,7 @@ class CommandGenerator : ICommandBuilder
         return new byte[] { 0x1b, 0x16, 0x14, (byte)duration };
     }
 
-    public byte[] GenerateSetPrinterControlCommandFeedAfterError(int feed) {
+    public byte[] GetHoldPrintCommand(int feed) {
         return new byte[] { 0x1b, 0x16, 0x13, (byte)feed };
     }
 
@@ -816,13 +816,13 @@ class CommandGenerator : ICommandBuilder
         return commands;
     }
 
-    public byte[] CharacterMagnificationSetting(BaseMagnificationParameter parameter) {
+    public byte[] GetFontMagnificationCommand(BaseMagnificationParameter parameter) {
 
         byte[] result = new byte[] { 0x1b, 0x1d, 0x29, 0x45, 0x02, 0x00, 0x30, 0x00 };
         BaseMagnification text = parameter.Text;
 
         // Only X1_5 selects 1; every other magnification sends 0.
-        if ((!(text == BaseMagnification.X1))&&(text == BaseMagnification.X1_5)) {
+        if ((!(text == BaseMagnification.Standard))&&(text == BaseMagnification.X1_5)) {
             result[7] = 0x01;
         } else {
             result[7] = 0x00;

@@ -79,7 +79,7 @@ class LinematrixCommandGenerator : CommandGenerator
         return 0;
     }
 
-    public override byte[] ClearPrintBuffer()
+    public override byte[] GetInitCommand()
     {
         return new byte[] {
                     0x1b, 0x40,             // CP_CLEAR

@@ -58,7 +58,17 @@ class StarPrntCommandGenerator : CommandGenerator
         byte yL = (byte)(img.Height % 256);
         byte[] bitImageCommand = { 0x1b, 0x1d, 0x53, 0x01, xL, 0x00, yL, yM, 0x00 };
         outputBuffer.Write(bitImageCommand, 0, bitImageCommand.Length);
+        WriteRasterRows(img, outputBuffer);
 
+        return outputBuffer.ToArray();
+    }
+
+    /// <summary>
+    /// Writes the image row by row, 8 pixels a byte; ESC/POS raster images use the same packing.
+    /// </summary>
+    internal static void WriteRasterRows(Image<Rgba32> img, Stream outputBuffer)
+    {
+        byte xL = (byte)((img.Width + 7) / 8);
         // define commands (for each row)
         byte[] imageLine = new byte[xL];
 
@@ -91,7 +101,5 @@ class StarPrntCommandGenerator : CommandGenerator
 
             outputBuffer.Write(imageLine, 0, xL);
         }
-
-        return outputBuffer.ToArray();
     }
 }

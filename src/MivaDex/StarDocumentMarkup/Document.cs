@@ -174,7 +174,7 @@ namespace MivaDex.StarDocumentMarkup
 		/// Extension matching is case-insensitive; ".JPG" and ".jpeg" both give "image/jpeg". Any
 		/// other extension, or none, throws rather than guessing.
 		/// </summary>
-		private static string media_type(string filename)
+		internal static string media_type(string filename)
 		{
 			FileInfo fileInfo = new FileInfo(filename);
 			switch (fileInfo.Extension.ToLower())
