@@ -148,9 +148,9 @@ namespace MivaDex.StarDocumentMarkup.Documents {
             resultStream.Write(setFontCommand, 0, setFontCommand.Length);
 
             if (this.JobConversionOptions.SupportUTF8) {
-                ProcessUtf8(txtToProcess, resultStream);
+                ProcessUtf8(txtToProcess, commandGenerator, resultStream);
             } else {
-                ProcessNorm(txtToProcess, resultStream);
+                ProcessNorm(txtToProcess, commandGenerator, resultStream);
             }
             // The end drawer and buzzer follow the cut, so they act after the paper is cut.
             resultStream.Write(cutPaperCommand, 0, cutPaperCommand.Length);
@@ -213,8 +213,8 @@ namespace MivaDex.StarDocumentMarkup.Documents {
         /// Text is decoded as UTF-8 and re-encoded as code page 1252. Characters 1252 lacks are
         /// replaced by the encoder's fallback.
         /// </summary>
-        private void ProcessNorm(byte[] data, Stream resultStream) {
-            var re = new byte[] { 0x1b, 0x1d, 0x74, 0x20 };
+        private void ProcessNorm(byte[] data, ICommandBuilder commandGenerator, Stream resultStream) {
+            var re = commandGenerator.GetCharacterEncodingCommand(CharacterEncoding.cp1252);
             resultStream.Write(re, 0, re.Length);
             var str = Encoding.UTF8.GetString(data);
             // On .NET Standard, GetEncoding(1252) fails unless this provider is registered first.
@@ -223,9 +223,9 @@ namespace MivaDex.StarDocumentMarkup.Documents {
 
             resultStream.Write(data2, 0, data2.Length);
         }
-        // This is a std set command for using the UTF8 font styles
-        private void ProcessUtf8(byte[] data, Stream resultStream) {
-            var re = new byte[] { 0x1b, 0x1d, 0x29, 0x55, 0x02, 0x00, 0x30, 0x01, 0x1b, 0x1d, 0x29, 0x55, 0x02, 0x00, 0x40, 0x00 };
+        // The generator's command for using the UTF8 font styles
+        private void ProcessUtf8(byte[] data, ICommandBuilder commandGenerator, Stream resultStream) {
+            var re = commandGenerator.GetCharacterEncodingCommand(CharacterEncoding.utf8);
             resultStream.Write(re, 0, re.Length);
             // Input bytes are sent as they are, so they must already be UTF-8.
             resultStream.Write(data, 0, data.Length);
