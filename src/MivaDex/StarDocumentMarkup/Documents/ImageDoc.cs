@@ -43,16 +43,9 @@ namespace MivaDex.StarDocumentMarkup.Documents {
         /// The image's own media type passes the input through; an unknown format writes nothing.
         /// </summary>
         public void convertTo(string outputFormat, Stream resultStream) {
-            string format = outputFormat.Split(';')[0].ToLower().Trim();
             byte[] fileData = JobFrame.ReadInput(mInputStream, mFilename);
-
-            if (format == mMediaType) {
-                resultStream.Write(fileData, 0, fileData.Length);
-                return;
-            }
-            ICommandBuilder commandGenerator = JobFrame.GetGenerator(format);
+            ICommandBuilder commandGenerator = JobFrame.GetGenerator(outputFormat, mMediaType, fileData, resultStream);
             if (commandGenerator == null) {
-                // Unsupported format
                 return;
             }
             using (Image<Rgba32> image = Image.Load<Rgba32>(fileData)) {

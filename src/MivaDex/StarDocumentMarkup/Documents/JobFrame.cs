@@ -31,10 +31,17 @@ namespace MivaDex.StarDocumentMarkup.Documents {
         }
 
         /// <summary>
-        /// The generator for a lower-cased format without parameters; null for any other format.
+        /// The generator for a format; only the part before the first ';' counts, trimmed and
+        /// lower-cased, as in TextDoc. The document's own media type writes the input through and,
+        /// like an unknown format, gives null.
         /// </summary>
-        internal static ICommandBuilder GetGenerator(string outputFormat) {
-            switch (outputFormat) {
+        internal static ICommandBuilder GetGenerator(string outputFormat, string inputMediaType, byte[] fileData, Stream resultStream) {
+            string format = outputFormat.Split(';')[0].ToLower().Trim();
+            if (format == inputMediaType) {
+                resultStream.Write(fileData, 0, fileData.Length);
+                return null;
+            }
+            switch (format) {
                 case "application/vnd.star.starprnt":
                     return new StarPrntCommandGenerator();
                 case "application/vnd.star.line":

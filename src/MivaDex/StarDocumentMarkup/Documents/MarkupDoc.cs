@@ -44,16 +44,9 @@ namespace MivaDex.StarDocumentMarkup.Documents {
         /// document that holds a [cut] gets no job-end cut or feed.
         /// </summary>
         public void convertTo(string outputFormat, Stream resultStream) {
-            string format = outputFormat.Split(';')[0].ToLower().Trim();
             byte[] fileData = JobFrame.ReadInput(mInputStream, mFilename);
-
-            if (format == MediaType) {
-                resultStream.Write(fileData, 0, fileData.Length);
-                return;
-            }
-            ICommandBuilder commandGenerator = JobFrame.GetGenerator(format);
+            ICommandBuilder commandGenerator = JobFrame.GetGenerator(outputFormat, MediaType, fileData, resultStream);
             if (commandGenerator == null) {
-                // Unsupported format
                 return;
             }
             int unparsedLength;
