@@ -226,12 +226,11 @@ namespace MivaDex.StarDocumentMarkup.Documents {
             StringBuilder fitted = new StringBuilder();
             int used = 0;
             bool ellipsize = (Value(c, "ellipsize-type", "et") ?? "none").ToLower() == "end";
-            int room = width;
             foreach (char ch in text) {
                 used += units(ch);
             }
             if (used > width) {
-                room = ellipsize ? width - units('…') : width;
+                int room = ellipsize ? width - units('…') : width;
                 used = 0;
                 foreach (char ch in text) {
                     if (used + units(ch) > room) {
