@@ -44,10 +44,12 @@ public class ImageJobTests
     [Fact]
     public void JpegConvertsAndItsOwnTypePassesTheBytesThrough()
     {
-        string file = Path.ChangeExtension(WriteFile(".jpg", new byte[0]), ".jpg");
+        string file;
         using (var image = new Image<Rgba32>(16, 8, Color.Black))
+        using (var stream = new MemoryStream())
         {
-            image.SaveAsJpeg(file);
+            image.SaveAsJpeg(stream);
+            file = WriteFile(".jpg", stream.ToArray());
         }
 
         byte[] output = Convert(file, "application/vnd.star.starprnt");
