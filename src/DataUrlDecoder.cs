@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 /// </summary>
 class DataUrlDecoder
 {
-	private Regex mParseDataUrl = new Regex("data:(?<mediatype>[a-zA-Z0-9/]+)?(?<base>;base64)?,(?<data>.*)");
+	private Regex mParseDataUrl = new Regex("data:(?<mediatype>[^,]*?)(?<base>;base64)?,(?<data>.*)", RegexOptions.Singleline);
 
 	internal DataUrlDecoder(string url)
 	{

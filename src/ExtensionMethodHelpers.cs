@@ -315,9 +315,9 @@ internal class MarkupParser
 				if (currentMarkup.type == MarkupType.command)
 				{
 					// In a command the backslash is kept so UnescapeParameters can resolve it when
-					// the command is parsed.
+					// the command is parsed; an escaped ';' is stored as \s, as a quoted one is.
 					previousDataBuilder.Append('\\');
-					previousDataBuilder.Append(foundEscapedString);
+					previousDataBuilder.Append(foundEscapedString == ";" ? "s" : foundEscapedString);
 					currentMarkupLength += foundEscapedString.Length + 1;
 				}
 				else if (currentMarkup.type == MarkupType.word)

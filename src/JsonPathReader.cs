@@ -83,7 +83,7 @@ class JsonPathReader
 					if (item.Value is JValue)
 					{
 						// A matching JValue is re-entered at the same index so the JValue branch
-						// below records it.
+						// below records it if this is the last key.
 						ProcessAccessor(ref valueResult, item.Value, SplitedPath, index_Accessor, hasGetArray);
 					}
 					else if (item.Value is JObject)
@@ -130,7 +130,7 @@ class JsonPathReader
 				}
 			}
 		}
-		else if (token is JValue)
+		else if (token is JValue && index_Accessor == SplitedPath.Length - 1)
 		{
 			// Get values
 			JValue jValue = (JValue)token;

@@ -81,10 +81,12 @@ class LineCommandGenerator : CommandGenerator
 
         try {
             // Numeric text is taken as the slot number; text that is not a number falls back to
-            // the character mapping. Values over 255 throw OverflowException.
+            // the character mapping. Values over 255 give the invalid slot 0.
             index = byte.Parse(text, NumberStyles.None);
         } catch (FormatException) {
             index = GetCustomCharacterIndex(text);
+        } catch (OverflowException) {
+            index = 0;
         }
 
         if (index == 0) {

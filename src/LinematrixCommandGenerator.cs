@@ -277,11 +277,12 @@ class LinematrixCommandGenerator : CommandGenerator
 
         try {
             // A plain decimal number selects the slot directly, so "150" gives 150. Numbers above
-            // 255 raise OverflowException, which is not caught here; only FormatException falls
-            // back to the character mapping.
+            // 255 give the invalid slot 0; only FormatException falls back to the character mapping.
             index = byte.Parse(text, NumberStyles.None);
         } catch (FormatException) {
             index = GetCustomCharacterIndex(text);
+        } catch (OverflowException) {
+            index = 0;
         }
 
         // Slot 0 means invalid, so nothing is printed.

@@ -132,7 +132,8 @@ internal class CodePageEncoder
 				break;
 
 			case CharacterEncoding.katakana:
-				this.mEncoding = new KatakanaEncoding();
+				this.mEncoding = (Encoding)new KatakanaEncoding().Clone();
+				this.mEncoding.EncoderFallback = mTestEncoderFallback;
 				break;
 		}
 	}

@@ -51,9 +51,8 @@ internal class KatakanaEncoding : Encoding
 
 	public override int GetMaxByteCount(int charCount)
 	{
-		// One byte per char is assumed here, but voiced kana such as 'ガ' take two bytes, so a
-		// buffer sized by this count can be too small.
-		return charCount;
+		// Voiced kana such as 'ガ' take two bytes, the most any char maps to.
+		return charCount * 2;
 	}
 
 	public override int GetMaxCharCount(int byteCount)
@@ -177,16 +176,13 @@ internal class KatakanaEncoder : Encoder
 			{
 				if (mFallbackBuffer == null)
 				{
-					mFallbackBuffer = this.Fallback.CreateFallbackBuffer();
+					mFallbackBuffer = mFallback.CreateFallbackBuffer();
 				}
 
-				// The fallback's replacement char is taken with GetNextChar but then discarded;
-				// the original char is looked up again. An unmapped char therefore adds no bytes
-				// and is dropped.
+				// An unmapped char is counted as the fallback's replacement char.
 				if (mFallbackBuffer.Fallback(charArray[i], i))
 				{
-					mFallbackBuffer.GetNextChar();
-					match = getMappingForChar(charArray[i]);
+					match = getMappingForChar(mFallbackBuffer.GetNextChar());
 					if (match != null)
 					{
 						byteLength += match.Length;
@@ -214,13 +210,12 @@ internal class KatakanaEncoder : Encoder
 			{
 				if (mFallbackBuffer == null)
 				{
-					mFallbackBuffer = this.Fallback.CreateFallbackBuffer();
+					mFallbackBuffer = mFallback.CreateFallbackBuffer();
 				}
 
 				if (mFallbackBuffer.Fallback(charArray[i], i))
 				{
-					mFallbackBuffer.GetNextChar();
-					match = getMappingForChar(charArray[i]);
+					match = getMappingForChar(mFallbackBuffer.GetNextChar());
 					if (match != null)
 					{
 						match.CopyTo(destination, bytesUsed);

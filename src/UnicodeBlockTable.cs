@@ -85,7 +85,7 @@ internal static class UnicodeBlockTable
                 new UnicodeBlock { BlockName = "", Start = (char)(0x02D0), End = (char)(0x02D0), Width = CharacterWidth.Double },
                 new UnicodeBlock { BlockName = "", Start = (char)(0x02D8), End = (char)(0x02D9), Width = CharacterWidth.Single },
                 new UnicodeBlock { BlockName = "", Start = (char)(0x02DA), End = (char)(0x02DA), Width = CharacterWidth.Double },
-                new UnicodeBlock { BlockName = "", Start = (char)(0x02DA), End = (char)(0x02DD), Width = CharacterWidth.Single }
+                new UnicodeBlock { BlockName = "", Start = (char)(0x02DB), End = (char)(0x02DD), Width = CharacterWidth.Single }
             }
         },
         new UnicodeBlock { BlockName = "Combining Diacritical Marks", Start = (char)(0x0300), End = (char)(0x036F), Width = CharacterWidth.UnsupportedSgl },

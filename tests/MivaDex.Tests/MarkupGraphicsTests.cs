@@ -60,12 +60,20 @@ public class MarkupGraphicsTests
     }
 
     [Fact]
-    public void LineMatrixBarcodesAddNothing()
+    public void LineMatrixBarcodesAndOutOfRangeLogoSlotsAddNothing()
     {
         string text = "A";
-        string barcodes = "[barcode: type code128; data 1][barcode: type qrcode; data 1][barcode: type pdf417; data 1]A";
+        string barcodes = "[barcode: type code128; data 1][barcode: type qrcode; data 1][barcode: type pdf417; data 1][logo: key 300]A";
 
         Assert.Equal(Markup(text, "application/vnd.star.linematrix"), Markup(barcodes, "application/vnd.star.linematrix"));
+        Assert.Equal(Markup(text, "application/vnd.star.line"), Markup("[logo: key 300]A", "application/vnd.star.line"));
+    }
+
+    [Fact]
+    public void DataUrlsTakeAnyMediaTypeAndKeepEscapedLineFeeds()
+    {
+        Assert.Equal(Markup("[image: url " + DataUrl + "]"), Markup("[image: url " + DataUrl.Replace("image/png", "image/x-png;charset=utf-8") + "]"));
+        Assert.Equal("a\nb", new DataUrlDecoder("data:text/plain,a%0Ab").Data);
     }
 
     [Fact]

@@ -123,6 +123,25 @@ public class MarkupJobTests
     }
 
     [Fact]
+    public void KatakanaReplacesUnmappedCharactersButItsPageRejectsThem()
+    {
+        var katakana = new KatakanaEncoding();
+
+        Assert.Equal(new byte[] { 0xb1, 0x3f }, katakana.GetBytes("ア漢"));
+        Assert.True(katakana.GetMaxByteCount(1) >= katakana.GetByteCount("ガ"));
+        Assert.Null(new CodePageEncoder(CharacterEncoding.katakana).EncodeText("漢"));
+    }
+
+    [Fact]
+    public void EscapedSemicolonStaysInTheParameterValue()
+    {
+        byte[] quoted = Markup("[barcode: type code128; data \"12;34\"]");
+
+        Assert.Equal(quoted, Markup("[barcode: type code128; data 12\\;34]"));
+        Assert.Equal(quoted, Markup("[barcode: type code128; data \"12\\;34\"]"));
+    }
+
+    [Fact]
     public void UnknownTagsAreSkipped()
     {
         Assert.Equal(Markup("AB"), Markup("[nosuchtag: x 1]A[comment: y]B[templateArray: end]"));

@@ -57,6 +57,7 @@ public class TemplateTests
     public void MissingPathGivesEmptyTextAndABadFormatThrows()
     {
         Assert.Equal("[] []", ApplyText("[${nothing}] [${nothing%d}]", Data));
+        Assert.Equal("[]", ApplyText("[${shop.name}]", Data));
         Assert.Throws<ArgumentException>(() => ApplyText("${total%q}", Data));
         Assert.Throws<ArgumentException>(() => ApplyText("${shop%d}", Data));
     }

@@ -36,6 +36,15 @@ public class TextJobTests
     }
 
     [Fact]
+    public void NarrowDefaultFontSelectsTypefaceB()
+    {
+        var generator = new CommandGenerator();
+
+        Assert.Equal(Bytes(generator.GetInitCommand(), generator.GetFontCommand("b"), Utf8, "Tea", generator.GetCutCommand(true, false)),
+            Convert(WriteFile(".txt", "Tea"), "application/vnd.star.starprntcore", new ConversionOptions { DefaultFont = DeviceFont.Narrow }));
+    }
+
+    [Fact]
     public void PlainTextPassesThroughAndUnknownFormatWritesNothing()
     {
         string file = WriteFile(".txt", "Tea\r\n");

@@ -52,15 +52,15 @@ namespace MivaDex.StarDocumentMarkup
 		/// This is the default device font
 		/// </summary>
 		private DeviceFont defaultFont = new DeviceFont();
-		/// <summary>
-		/// Read-only, so callers change the one instance's fields rather than swapping in another
-		/// font.
-		/// </summary>
 		public DeviceFont DefaultFont 
 		{ 
 			get 
 			{
 				return defaultFont;
+			}
+			set
+			{
+				defaultFont = value;
 			}
 		}
 
@@ -137,8 +137,7 @@ namespace MivaDex.StarDocumentMarkup
 		public int BuzzerEndPattern { get; set; } 
 
 		/// <summary>
-		/// Read-only for the same reason as DefaultFont: settings are made on the instance this
-		/// object already holds.
+		/// Read-only: settings are made on the instance this object already holds.
 		/// </summary>
 		public BaseMagnificationParameter BaseMagnificationType 
 		{ 
