@@ -8,7 +8,7 @@ using SixLabors.ImageSharp.PixelFormats;
 using MivaDex.StarDocumentMarkup;
 using MivaDex.StarDocumentMarkup.Generators.Font;
 
-internal class StarCommandGenerator : ICommandBuilder
+internal class EscPosCommandGenerator : ICommandBuilder
 { 
 	IFontMetrics mFontAMetrics;
 	IFontMetrics mFontBMetrics;
@@ -19,7 +19,7 @@ internal class StarCommandGenerator : ICommandBuilder
 	/// </summary>
 	public virtual uint maxFeedLength { get; } = 255;
 
-	public StarCommandGenerator()
+	public EscPosCommandGenerator()
 	{
 		mFontAMetrics = new BitmapFontMetrics(12, 26, 24);
 		mFontBMetrics = new BitmapFontMetrics(9, 26, 24, ((BitmapFontMetrics)mFontAMetrics).metricsTable);

@@ -10,7 +10,7 @@ using static Jobs;
 
 public class EscPosTests
 {
-    readonly StarCommandGenerator generator = new StarCommandGenerator();
+    readonly EscPosCommandGenerator generator = new EscPosCommandGenerator();
 
     [Fact]
     public void TextFileConvertsToEscPosWithTheJobOptions()

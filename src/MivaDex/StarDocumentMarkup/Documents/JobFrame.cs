@@ -51,7 +51,7 @@ namespace MivaDex.StarDocumentMarkup.Documents {
                 case "application/vnd.star.linematrix":
                     return new LinematrixCommandGenerator();
                 case "application/vnd.star.escpos":
-                    return new StarCommandGenerator();
+                    return new EscPosCommandGenerator();
                 default:
                     return null;
             }

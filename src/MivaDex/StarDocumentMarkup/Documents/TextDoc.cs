@@ -81,7 +81,7 @@ namespace MivaDex.StarDocumentMarkup.Documents {
                     generateRaster(fileData, new LinematrixCommandGenerator(), resultStream);
                     return;
                 case "application/vnd.star.escpos":
-                    generateRaster(fileData, new StarCommandGenerator(), resultStream);
+                    generateRaster(fileData, new EscPosCommandGenerator(), resultStream);
                     return;
                 // An unknown format writes nothing and raises no error.
                 default:
