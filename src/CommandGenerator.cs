@@ -102,77 +102,76 @@ class CommandGenerator : ICommandBuilder
     }
 
     /// <summary>
-    /// Parameter names are crossed: width sets the byte sent last and height the byte sent first.
+    /// Height goes in the byte sent first and width in the byte sent last.
     /// Each is clamped to 1..6 and sent as value minus one, so 0 or less gives 0 and 9 gives 5.
     /// </summary>
-    public virtual byte[] GetCursorPositionCommand(int width, int height)
+    public virtual byte[] GetCharacterExpansionCommand(int width, int height)
     {
         byte w;
         byte h;
 
         if (width < 1)
         {
-            h = 0x00;
-        }
-        else if (width > 6)
-        {
-            h = 0x05;
-        }
-        else
-        {
-            h = (byte)(width - 1);
-        }
-
-        if (height < 1)
-        {
             w = 0x00;
         }
-        else if (height > 6)
+        else if (width > 6)
         {
             w = 0x05;
         }
         else
         {
-            w = (byte)(height - 1);
+            w = (byte)(width - 1);
         }
 
-        return new byte[] { 0x1b, 0x69, w, h };
+        if (height < 1)
+        {
+            h = 0x00;
+        }
+        else if (height > 6)
+        {
+            h = 0x05;
+        }
+        else
+        {
+            h = (byte)(height - 1);
+        }
+
+        return new byte[] { 0x1b, 0x69, h, w };
     }
 
-    public virtual byte[] GetDefaultSettingsCommand()
+    public virtual byte[] GetNewLineCommand()
     {
         return new byte[] { 0x0d, 0x0a };
     }
 
     /// <summary>
-    /// Despite the name, this emits the emphasis on or off command chosen by whether emphasized is
-    /// positive.
+    /// Emphasis on when emphasized is positive, else off.
     /// </summary>
-    public virtual byte[] GetMarginCommand(int emphasized)
+    public virtual byte[] GetBoldCommand(int emphasized)
     {
         byte mode = emphasized > 0 ? (byte)0x45 : (byte)0x46;
 
         return new byte[] { 0x1b, mode };
     }
 
-    public virtual byte[] GetLeftMarginCommand(int underline)
+    public virtual byte[] GetUnderlineCommand(int underline)
     {
         byte mode = (byte)(underline > 0 ? 0x01 : 0x00);
 
         return new byte[] { 0x1b, 0x2d, mode };
     }
 
-    public virtual byte[] GetIndentCommand(int reverse)
+    public virtual byte[] GetUpperlineCommand(int upperline)
     {
-        byte mode = (byte)(reverse > 0 ? 0x01 : 0x00);
+        byte mode = (byte)(upperline > 0 ? 0x01 : 0x00);
 
         return new byte[] { 0x1b, 0x5f, mode };
     }
     /// <summary>
-    /// The base dialect has no custom character command and returns an empty array; subclasses
+    /// The base dialect has no stored logo command and returns an empty array; subclasses
     /// override this.
     /// </summary>
-    public virtual byte[] GetStringCommand(string text, int hExpansion, int vExpansion)
+    public virtual byte[] GetLogoCommand(string key, int hExpansion, int vExpansion)
     {
         return new byte[0];
     }
@@ -438,7 +437,7 @@ class CommandGenerator : ICommandBuilder
     /// Tabs are emulated with spaces, so length is the number of space bytes; 0 gives an empty
     /// array.
     /// </summary>
-    public virtual byte[] GetCrLfCommand(uint length) {
+    public virtual byte[] GetSpacesCommand(uint length) {
 
         byte[] commands = new byte[length];
 
@@ -461,13 +460,13 @@ class CommandGenerator : ICommandBuilder
         return new byte[] { 0x1b, 0x69, 0x00, 0x00, 0x1b, 0x1e, 0x46, onOffMediaRecovery };
     }
 
-    public virtual byte[] GetPrintDensityCommand(int position) {
+    public virtual byte[] GetAbsolutePositionCommand(int position) {
         // The value is sent as little-endian low then high byte, so it must fit in 0..65535; 300
         // gives 44, 1.
         return new byte[] { 0x1B, 0x1D, 0x41, (byte)(position % 256), (byte)(position / 256) };
     }
 
-    public virtual byte[] GetPrintSpeedCommand(int position) {
+    public virtual byte[] GetRelativePositionCommand(int position) {
         return new byte[] { 0x1B, 0x1D, 0x52, (byte)(position % 256), (byte)(position / 256) };
     }
 
@@ -593,7 +592,7 @@ class CommandGenerator : ICommandBuilder
         }
     }
 
-    public virtual byte[] GetBitmapCommand(ImageSizeMode imageType,
+    public virtual byte[] GetPdf417Command(ImageSizeMode imageType,
                                            int level,
                                            int modulusLength,
                                            int cellSize,
@@ -734,7 +733,7 @@ class CommandGenerator : ICommandBuilder
         }
     }
 
-    public byte[] GetUnderlineCommand(bool status) {
+    public byte[] GetNegativeCommand(bool status) {
 
         if (status == true) {
             return new byte[] { 0x1B, 0x34 };
@@ -743,7 +742,7 @@ class CommandGenerator : ICommandBuilder
         }
     }
 
-    public byte[] GetBoldCommand(bool status) {
+    public byte[] GetUpsideDownCommand(bool status) {
 
         if (status == true) {
             return new byte[] { 0x0F };
@@ -831,7 +830,7 @@ class CommandGenerator : ICommandBuilder
         return result;
     }
 
-    public bool IsFontSupported(string emulation) {
+    public bool IsEmulationSupported(string emulation) {
         return _emulationTargetNames.Contains(emulation);
     }
 }

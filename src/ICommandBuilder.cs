@@ -21,9 +21,9 @@ interface ICommandBuilder {
     uint maxFeedLength { get; }
 
     IFontMetrics GetFontMetrics(string fixedFontName);
-    bool IsFontSupported(string fontName);
+    bool IsEmulationSupported(string emulation);
     byte[] GetInitCommand();
-    byte[] GetCrLfCommand(uint totalLines);
+    byte[] GetSpacesCommand(uint count);
     byte[] GetCutCommand(bool feedToCutter, bool fullCut);
     byte[] GetPaperFeedCommand(uint totalLines);
     byte[] GetFeedPositionCommand(FeedStopPosition position);
@@ -31,21 +31,21 @@ interface ICommandBuilder {
     /// TextDoc passes only "a" or "b".
     /// </summary>
     byte[] GetFontCommand(string typeface);
-    byte[] GetDefaultSettingsCommand();
+    byte[] GetNewLineCommand();
     byte[] GetAlignmentCommand(TextAlignment alignment);
-    byte[] GetCursorPositionCommand(int x, int y);
-    byte[] GetMarginCommand(int margin);
-    byte[] GetLeftMarginCommand(int dots);
-    byte[] GetIndentCommand(int indent);
-    byte[] GetUnderlineCommand(bool underlined);
-    byte[] GetBoldCommand(bool bold);
-    byte[] GetStringCommand(string text, int start, int length);
+    byte[] GetCharacterExpansionCommand(int width, int height);
+    byte[] GetBoldCommand(int bold);
+    byte[] GetUnderlineCommand(int underline);
+    byte[] GetUpperlineCommand(int upperline);
+    byte[] GetNegativeCommand(bool negative);
+    byte[] GetUpsideDownCommand(bool upsideDown);
+    byte[] GetLogoCommand(string key, int hExpansion, int vExpansion);
     byte[] GetImageCommand(Image<Rgba32> image);
-    byte[] GetBarcodeCommand(BarcodeType symbology, string barcodeContent, int widthMagnification, bool textVisible, int barcodeHeightInMillimeters, int humanReadableTextPosition, bool feedCutAfterBarcode);
-    byte[] GetQrCodeCommand(QrModel model, QrErrorCorrectionLevel level, int size, byte[] barcodeContent, bool feedCutAfterBarcode);
-    byte[] GetBitmapCommand(ImageSizeMode type, int size, int maxMagnification, int maxDotsInMillimeters, int maxDotsInInches, int dots, byte[] imageData);
-    byte[] GetPrintDensityCommand(int density);
-    byte[] GetPrintSpeedCommand(int speed);
+    byte[] GetBarcodeCommand(BarcodeType symbology, string barcodeContent, int height, bool hri, int module, int wideModule, bool feedCutAfterBarcode);
+    byte[] GetQrCodeCommand(QrModel model, QrErrorCorrectionLevel level, int cellSize, byte[] barcodeContent, bool feedCutAfterBarcode);
+    byte[] GetPdf417Command(ImageSizeMode sizeMode, int columns, int rows, int ecc, int module, int aspect, byte[] data);
+    byte[] GetAbsolutePositionCommand(int position);
+    byte[] GetRelativePositionCommand(int position);
     byte[] GetCharacterEncodingCommand(CharacterEncoding encoding);
     /// <summary>
     /// TextDoc opens drawer 1 with on time 200 and off time 100.

@@ -7,7 +7,7 @@ using SixLabors.ImageSharp.PixelFormats;
 using MivaDex.StarDocumentMarkup.Generators.Font;
 
 /// <summary>
-/// Line mode dialect: the base commands plus numbered custom characters, and it also accepts the
+/// Line mode dialect: the base commands plus numbered stored logos, and it also accepts the
 /// StarPRNT core emulation names.
 /// </summary>
 class LineCommandGenerator : CommandGenerator
@@ -21,7 +21,7 @@ class LineCommandGenerator : CommandGenerator
     /// Same mapping as the line matrix generator: "42" gives 42, " A" gives 133 and "!!" gives 196.
     /// 0 means invalid.
     /// </summary>
-    private byte GetCustomCharacterIndex(string index){
+    private byte GetLogoIndex(string index){
 
         if (string.IsNullOrEmpty(index)) {
             return 0x00;
@@ -66,7 +66,7 @@ class LineCommandGenerator : CommandGenerator
     /// <summary>
     /// Either axis above 1 sets its expansion bit; horizontal is 1, vertical 2 and both 3.
     /// </summary>
-    public override byte[] GetStringCommand(string text, int hExpansion, int vExpansion)
+    public override byte[] GetLogoCommand(string key, int hExpansion, int vExpansion)
     {
         byte index;
         byte expansion = 0x00;
@@ -82,9 +82,9 @@ class LineCommandGenerator : CommandGenerator
         try {
             // Numeric text is taken as the slot number; text that is not a number falls back to
             // the character mapping. Values over 255 give the invalid slot 0.
-            index = byte.Parse(text, NumberStyles.None);
+            index = byte.Parse(key, NumberStyles.None);
         } catch (FormatException) {
-            index = GetCustomCharacterIndex(text);
+            index = GetLogoIndex(key);
         } catch (OverflowException) {
             index = 0;
         }

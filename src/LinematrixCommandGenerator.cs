@@ -37,7 +37,7 @@ class LinematrixCommandGenerator : CommandGenerator
     /// 100..194, and '!' plus 0x20..0x5C gives 195..255. Invalid input returns 0, which callers
     /// treat as none. "7" gives 7, "42" gives 42 and " A" gives 133.
     /// </summary>
-    private byte GetCustomCharacterIndex(string index) {
+    private byte GetLogoIndex(string index) {
 
         if (string.IsNullOrEmpty(index)) {
             return 0x00;
@@ -104,38 +104,38 @@ class LinematrixCommandGenerator : CommandGenerator
         }
     }
 
-    public override byte[] GetCursorPositionCommand(int width, int height)
+    public override byte[] GetCharacterExpansionCommand(int width, int height)
     {
         byte width_ = 0;
         byte height_ = 0;
 
-        // Each size is clamped to 1..2 and sent as 0 or 1; as in the base class, width feeds the
+        // Each size is clamped to 1..2 and sent as 0 or 1; width feeds the
         // first byte and height the second.
         if (width < 1) {
-            height_ = 0x00;
+            width_ = 0x00;
         } else if (width > 2) {
-            height_ = 0x01;
+            width_ = 0x01;
         } else {
-            height_ = (byte)(width - 1);
+            width_ = (byte)(width - 1);
         }
 
         if (height < 1) {
-            width_ = 0x00;
+            height_ = 0x00;
         } else if (height > 2) {
-            width_ = 0x01;
+            height_ = 0x01;
         } else {
-            width_ = (byte)(height - 1);
+            height_ = (byte)(height - 1);
         }
 
         byte sca;
-        if (height_ == 1) {
+        if (width_ == 1) {
             sca = 0x00;
         } else {
             sca = 0x00;
         }
 
         byte sfat;
-        if (width_ == 1) {
+        if (height_ == 1) {
             sfat = 0x00;
         } else {
             sfat = 0x01;
@@ -143,7 +143,7 @@ class LinematrixCommandGenerator : CommandGenerator
 
         // The double-width and double-height commands are each paired with a mode byte; sfat is 1
         // only when height_ is 0.
-        return new byte[] { 0x1b, 0x57, height_, 0x1b, 0x75, sca, 0x1b, 0x68, width_, 0x1b, 0x78, sfat};
+        return new byte[] { 0x1b, 0x57, width_, 0x1b, 0x75, sca, 0x1b, 0x68, height_, 0x1b, 0x78, sfat};
     }
 
     /// <summary>
@@ -236,7 +236,7 @@ class LinematrixCommandGenerator : CommandGenerator
         return new byte[0];
     }
 
-    public override byte[] GetBitmapCommand(ImageSizeMode imageType,
+    public override byte[] GetPdf417Command(ImageSizeMode imageType,
                                             int level,
                                             int modulusLength,
                                             int cellSize,
@@ -252,17 +252,17 @@ class LinematrixCommandGenerator : CommandGenerator
     /// This dialect takes twice the position value; the base class then splits the result into low
     /// and high bytes.
     /// </summary>
-    public override byte[] GetPrintDensityCommand(int position) {
+    public override byte[] GetAbsolutePositionCommand(int position) {
 
-        return base.GetPrintDensityCommand(position * 2);
+        return base.GetAbsolutePositionCommand(position * 2);
     }
 
-    public override byte[] GetPrintSpeedCommand(int position) {
+    public override byte[] GetRelativePositionCommand(int position) {
 
-        return base.GetPrintSpeedCommand(position * 2);
+        return base.GetRelativePositionCommand(position * 2);
     }
 
-    public override byte[] GetStringCommand(string text, int hExpansion, int vExpansion) {
+    public override byte[] GetLogoCommand(string key, int hExpansion, int vExpansion) {
 
         byte index;
         byte expansion = 0x00;
@@ -278,9 +278,9 @@ class LinematrixCommandGenerator : CommandGenerator
         try {
             // A plain decimal number selects the slot directly, so "150" gives 150. Numbers above
             // 255 give the invalid slot 0; only FormatException falls back to the character mapping.
-            index = byte.Parse(text, NumberStyles.None);
+            index = byte.Parse(key, NumberStyles.None);
         } catch (FormatException) {
-            index = GetCustomCharacterIndex(text);
+            index = GetLogoIndex(key);
         } catch (OverflowException) {
             index = 0;
         }

@@ -25,7 +25,7 @@ internal class EscPosCommandGenerator : ICommandBuilder
 		mFontBMetrics = new BitmapFontMetrics(9, 26, 24, ((BitmapFontMetrics)mFontAMetrics).metricsTable);
 	}
 
-	public byte[] GetMarginCommand(int isEnabled)
+	public byte[] GetBoldCommand(int isEnabled)
 	{
 		// Any positive value enables it; zero or negative disables.
 		byte c = (byte)((isEnabled > 0) ? 0x01 : 0);
@@ -92,7 +92,7 @@ internal class EscPosCommandGenerator : ICommandBuilder
 		return initializeCommand;
 	}
 
-	public byte[] GetDefaultSettingsCommand()
+	public byte[] GetNewLineCommand()
 	{
 		return new byte[] { 0x0a };
 	}
@@ -102,12 +102,12 @@ internal class EscPosCommandGenerator : ICommandBuilder
 		return new byte[0];
 	}
 
-	public bool IsFontSupported(string command)
+	public bool IsEmulationSupported(string emulation)
 	{
 		return false;
 	}
 
-	public byte[] GetCrLfCommand(uint length)
+	public byte[] GetSpacesCommand(uint length)
 	{
 		byte[] spaces = new byte[length];
 		for (int i = 0; i < length; i++)
@@ -148,7 +148,7 @@ internal class EscPosCommandGenerator : ICommandBuilder
 	/// <summary>
 	/// Character size: width and height each clamped to 1..8, width in the high nibble.
 	/// </summary>
-	public byte[] GetCursorPositionCommand(int width, int height)
+	public byte[] GetCharacterExpansionCommand(int width, int height)
 	{
 		width = Math.Max(1, Math.Min(8, width));
 		height = Math.Max(1, Math.Min(8, height));
@@ -156,9 +156,9 @@ internal class EscPosCommandGenerator : ICommandBuilder
 	}
 
 	/// <summary>
-	/// Underline on or off, as CommandGenerator.GetLeftMarginCommand.
+	/// Underline on or off, as CommandGenerator.GetUnderlineCommand.
 	/// </summary>
-	public byte[] GetLeftMarginCommand(int underline)
+	public byte[] GetUnderlineCommand(int underline)
 	{
 		return new byte[] { 0x1b, (byte)'-', (byte)(underline > 0 ? 0x01 : 0x00) };
 	}
@@ -166,7 +166,7 @@ internal class EscPosCommandGenerator : ICommandBuilder
 	/// <summary>
 	/// ESC/POS has no upperline.
 	/// </summary>
-	public byte[] GetIndentCommand(int upperline)
+	public byte[] GetUpperlineCommand(int upperline)
 	{
 		return new byte[0];
 	}
@@ -174,7 +174,7 @@ internal class EscPosCommandGenerator : ICommandBuilder
 	/// <summary>
 	/// White on black printing on or off.
 	/// </summary>
-	public byte[] GetUnderlineCommand(bool negative)
+	public byte[] GetNegativeCommand(bool negative)
 	{
 		return new byte[] { 0x1d, (byte)'B', (byte)(negative ? 0x01 : 0x00) };
 	}
@@ -182,7 +182,7 @@ internal class EscPosCommandGenerator : ICommandBuilder
 	/// <summary>
 	/// Upside-down printing on or off.
 	/// </summary>
-	public byte[] GetBoldCommand(bool upsideDown)
+	public byte[] GetUpsideDownCommand(bool upsideDown)
 	{
 		return new byte[] { 0x1b, (byte)'{', (byte)(upsideDown ? 0x01 : 0x00) };
 	}
@@ -190,14 +190,14 @@ internal class EscPosCommandGenerator : ICommandBuilder
 	/// <summary>
 	/// Prints a stored logo; the key is padded as in StarPrntCommandGenerator.
 	/// </summary>
-	public byte[] GetStringCommand(string text, int hExpansion, int vExpansion)
+	public byte[] GetLogoCommand(string key, int hExpansion, int vExpansion)
 	{
-		if (text.Length == 0 || text.Length > 2)
+		if (key.Length == 0 || key.Length > 2)
 		{
 			return new byte[0];
 		}
-		byte high = (byte)(text.Length == 1 ? 0x30 : text[0]);
-		byte low = (byte)text[text.Length - 1];
+		byte high = (byte)(key.Length == 1 ? 0x30 : key[0]);
+		byte low = (byte)key[key.Length - 1];
 		return new byte[] { 0x1d, (byte)'(', (byte)'L', 0x06, 0x00, 0x30, 0x45, high, low,
 			(byte)(hExpansion > 1 ? 0x02 : 0x01), (byte)(vExpansion > 1 ? 0x02 : 0x01) };
 	}
@@ -289,7 +289,7 @@ internal class EscPosCommandGenerator : ICommandBuilder
 	/// <summary>
 	/// PDF417, with its arguments in the order MarkupDoc passes them.
 	/// </summary>
-	public byte[] GetBitmapCommand(ImageSizeMode type, int columns, int rows, int ecc, int module, int aspect, byte[] data)
+	public byte[] GetPdf417Command(ImageSizeMode sizeMode, int columns, int rows, int ecc, int module, int aspect, byte[] data)
 	{
 		if (rows > 0)
 		{
@@ -307,7 +307,7 @@ internal class EscPosCommandGenerator : ICommandBuilder
 	/// <summary>
 	/// Absolute print position in dots from the left.
 	/// </summary>
-	public byte[] GetPrintDensityCommand(int position)
+	public byte[] GetAbsolutePositionCommand(int position)
 	{
 		return new byte[] { 0x1b, (byte)'$', (byte)(position % 256), (byte)(position / 256) };
 	}
@@ -315,7 +315,7 @@ internal class EscPosCommandGenerator : ICommandBuilder
 	/// <summary>
 	/// Relative print position in dots to the right.
 	/// </summary>
-	public byte[] GetPrintSpeedCommand(int position)
+	public byte[] GetRelativePositionCommand(int position)
 	{
 		return new byte[] { 0x1b, (byte)'\\', (byte)(position % 256), (byte)(position / 256) };
 	}

@@ -7,7 +7,7 @@ using SixLabors.ImageSharp.PixelFormats;
 using MivaDex.StarDocumentMarkup.Generators.Font;
 
 /// <summary>
-/// StarPRNT dialect: custom characters are chosen by a two-byte key and images are sent as one
+/// StarPRNT dialect: stored logos are chosen by a two-byte key and images are sent as one
 /// raster block.
 /// </summary>
 class StarPrntCommandGenerator : CommandGenerator
@@ -17,11 +17,11 @@ class StarPrntCommandGenerator : CommandGenerator
         _emulationTargetNames = new string[] { "vnd.star.starprnt", "star.starprnt", "starprnt", "vnd.star.starprntcore", "star.starprntcore", "starprntcore" };
     }
 
-    public override byte[] GetStringCommand(string text, int hExpansion, int vExpansion)
+    public override byte[] GetLogoCommand(string key, int hExpansion, int vExpansion)
     {
         // Keys must be one or two characters; a single character is padded with a leading '0', so
         // "A" becomes '0','A'. The characters are sent as raw bytes and are not checked.
-        if (text.Length == 0 || text.Length > 2) {
+        if (key.Length == 0 || key.Length > 2) {
             return new byte[0];
         }
 
@@ -31,12 +31,12 @@ class StarPrntCommandGenerator : CommandGenerator
         byte high;
         byte low;
 
-        if (text.Length == 1) {
+        if (key.Length == 1) {
             high = 0x30;
-            low = (byte)(text[0]);
+            low = (byte)(key[0]);
         } else {
-            high = (byte)(text[0]);
-            low = (byte)(text[1]);
+            high = (byte)(key[0]);
+            low = (byte)(key[1]);
         }
 
         byte[] commands = { 0x1b, 0x1d, 0x28, 0x4c, 0x06, 0x00, 0x30, 0x45, 

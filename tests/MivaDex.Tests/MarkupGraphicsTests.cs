@@ -51,10 +51,10 @@ public class MarkupGraphicsTests
         Assert.Equal(Bytes(g.GetInitCommand(), g.GetFontMagnificationCommand(new ConversionOptions().BaseMagnificationType), g.GetFontCommand("a"),
                 g.GetCharacterEncodingCommand(CharacterEncoding.utf8),
                 g.GetImageCommand(resized), "\r\n",
-                g.GetStringCommand("7", 1, 1), "\r\n",
+                g.GetLogoCommand("7", 1, 1), "\r\n",
                 g.GetBarcodeCommand(BarcodeType.Code128, "12345", 80, true, 2, 0, false), "\r\n",
                 g.GetQrCodeCommand(QrModel.model2, QrErrorCorrectionLevel.ecH, 3, data, false), "\r\n",
-                g.GetBitmapCommand(ImageSizeMode.sizeFixed, 0, 0, 1, 2, 3, data), "\r\n",
+                g.GetPdf417Command(ImageSizeMode.sizeFixed, 0, 0, 1, 2, 3, data), "\r\n",
                 g.GetCutCommand(true, false)),
             output);
     }

@@ -40,19 +40,19 @@ public class MarkupJobTests
             "[fw: text Hi; width 4]|\n" +
             "[comment: not printed][templateArray: start]\n" +
             "[feed: length 2mm][drawer: 2][buzzer: count 3][cut: full]\n";
-        byte[] nl = g.GetDefaultSettingsCommand();
-        byte[] sp = g.GetCrLfCommand(1);
+        byte[] nl = g.GetNewLineCommand();
+        byte[] sp = g.GetSpacesCommand(1);
 
         Assert.Equal(Job(g, false,
-                g.GetAlignmentCommand(TextAlignment.centre), g.GetMarginCommand(1), "Corner", sp, "Cafe", g.GetMarginCommand(0), nl,
+                g.GetAlignmentCommand(TextAlignment.centre), g.GetBoldCommand(1), "Corner", sp, "Cafe", g.GetBoldCommand(0), nl,
                 g.GetAlignmentCommand(TextAlignment.left), nl,
-                g.GetLeftMarginCommand(1), "u", g.GetLeftMarginCommand(0), sp, g.GetIndentCommand(1), "o", g.GetIndentCommand(0), sp,
-                g.GetUnderlineCommand(true), "n", g.GetUnderlineCommand(false), sp, g.GetBoldCommand(true), "i", g.GetBoldCommand(false), nl,
-                g.GetCursorPositionCommand(2, 2), "Big", g.GetMarginCommand(0), g.GetLeftMarginCommand(0), g.GetIndentCommand(0),
-                g.GetUnderlineCommand(false), g.GetBoldCommand(false), g.GetCursorPositionCommand(1, 1), nl,
+                g.GetUnderlineCommand(1), "u", g.GetUnderlineCommand(0), sp, g.GetUpperlineCommand(1), "o", g.GetUpperlineCommand(0), sp,
+                g.GetNegativeCommand(true), "n", g.GetNegativeCommand(false), sp, g.GetUpsideDownCommand(true), "i", g.GetUpsideDownCommand(false), nl,
+                g.GetCharacterExpansionCommand(2, 2), "Big", g.GetBoldCommand(0), g.GetUnderlineCommand(0), g.GetUpperlineCommand(0),
+                g.GetNegativeCommand(false), g.GetUpsideDownCommand(false), g.GetCharacterExpansionCommand(1, 1), nl,
                 g.GetFontCommand("b"), "small", g.GetFontCommand("a"), nl,
                 g.GetLineSpacingCommand(LineSpacing.minimum), "a  b", g.GetLineSpacingCommand(LineSpacing.deviceDefault), nl,
-                "Tea", g.GetPrintDensityCommand(576 - 4 * 12), "2.50", nl,
+                "Tea", g.GetAbsolutePositionCommand(576 - 4 * 12), "2.50", nl,
                 "Hi  |", nl,
                 nl,
                 g.GetPaperFeedCommand(16), g.GetOpenCashDrawerCommand(2, 200, 100), g.GetBuzzerCommand(1, 3, 200, 200), g.GetCutCommand(true, true), nl),
@@ -66,7 +66,7 @@ public class MarkupJobTests
         var g = new StarPrntCommandGenerator();
 
         // 384 dots hold 16 cells of font a at double width: "aaaa bbbb cccc " is 15.
-        Assert.Equal(Job(g, true, g.GetCursorPositionCommand(2, 1), "aaaa", " ", "bbbb", " ", "cccc", " ", "\r\n", "dddd"),
+        Assert.Equal(Job(g, true, g.GetCharacterExpansionCommand(2, 1), "aaaa", " ", "bbbb", " ", "cccc", " ", "\r\n", "dddd"),
             Markup("[magnify: w 2]aaaa bbbb cccc dddd", options: new ConversionOptions { DeviceWidth = 384 }));
     }
 
@@ -76,9 +76,9 @@ public class MarkupJobTests
         var g = new StarPrntCommandGenerator();
         string longLeft = new string('x', 45);
 
-        Assert.Equal(Job(g, true, "Short", g.GetPrintDensityCommand(528), "9.99"),
+        Assert.Equal(Job(g, true, "Short", g.GetAbsolutePositionCommand(528), "9.99"),
             Markup("[column: left " + longLeft + "; short Short; right 9.99]"));
-        Assert.Equal(Job(g, true, longLeft, "\r\n", g.GetPrintDensityCommand(528), "9.99"),
+        Assert.Equal(Job(g, true, longLeft, "\r\n", g.GetAbsolutePositionCommand(528), "9.99"),
             Markup("[column: left " + longLeft + "; right 9.99]"));
     }
 
@@ -88,11 +88,11 @@ public class MarkupJobTests
         var g = new StarPrntCommandGenerator();
 
         Assert.Equal(Job(g, true,
-                g.GetPrintSpeedCommand(80), "A", g.GetPrintDensityCommand(564), "B", "\r\n",
-                g.GetPrintSpeedCommand(80), "C", g.GetPrintDensityCommand(564), "D", "\r\n",
+                g.GetRelativePositionCommand(80), "A", g.GetAbsolutePositionCommand(564), "B", "\r\n",
+                g.GetRelativePositionCommand(80), "C", g.GetAbsolutePositionCommand(564), "D", "\r\n",
                 "\r\n",
-                "E", g.GetPrintDensityCommand(564), "F", "\r\n",
-                g.GetPrintSpeedCommand(288), "G", g.GetPrintDensityCommand(564), "H"),
+                "E", g.GetAbsolutePositionCommand(564), "F", "\r\n",
+                g.GetRelativePositionCommand(288), "G", g.GetAbsolutePositionCommand(564), "H"),
             Markup("[column: indent 10mm; left A; right B]\n[column: left C; right D]\n[column]\n[column: left E; right F]\n[column: indent -50%; left G; right H]"));
     }
 

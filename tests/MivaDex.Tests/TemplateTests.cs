@@ -42,8 +42,8 @@ public class TemplateTests
 
         var g = new StarPrntCommandGenerator();
         byte[] printed = Apply(Receipt, Data, "application/vnd.star.starprnt");
-        Assert.True(IndexOf(printed, Bytes("Cake", g.GetPrintDensityCommand(576 - 48), "3.00")) > 0);
-        Assert.True(IndexOf(printed, Bytes("Bun", g.GetPrintDensityCommand(576 - 48), "4.00")) > 0);
+        Assert.True(IndexOf(printed, Bytes("Cake", g.GetAbsolutePositionCommand(576 - 48), "3.00")) > 0);
+        Assert.True(IndexOf(printed, Bytes("Bun", g.GetAbsolutePositionCommand(576 - 48), "4.00")) > 0);
     }
 
     [Fact]

@@ -14,7 +14,7 @@ using MivaDex.StarDocumentMarkup.Markup;
 namespace MivaDex.StarDocumentMarkup.Documents {
     /// <summary>
     /// Writes the body of a markup job: words wrapped to DeviceWidth, line breaks and tags, each
-    /// through the ICommandBuilder member that markup.md names for it.
+    /// through its ICommandBuilder member.
     /// </summary>
     internal class MarkupPrinter {
         private static readonly Dictionary<string, BarcodeType> BarcodeTypes = new Dictionary<string, BarcodeType> {
@@ -91,19 +91,19 @@ namespace MivaDex.StarDocumentMarkup.Documents {
                         : Has(c, "centre") || Has(c, "center") || Has(c, "middle") ? TextAlignment.centre : TextAlignment.left));
                     break;
                 case "bold":
-                    Write(mGenerator.GetMarginCommand(Has(c, "on") ? 1 : 0));
+                    Write(mGenerator.GetBoldCommand(Has(c, "on") ? 1 : 0));
                     break;
                 case "underline":
-                    Write(mGenerator.GetLeftMarginCommand(Has(c, "on") ? 1 : 0));
+                    Write(mGenerator.GetUnderlineCommand(Has(c, "on") ? 1 : 0));
                     break;
                 case "upperline":
-                    Write(mGenerator.GetIndentCommand(Has(c, "on") ? 1 : 0));
+                    Write(mGenerator.GetUpperlineCommand(Has(c, "on") ? 1 : 0));
                     break;
                 case "negative":
-                    Write(mGenerator.GetUnderlineCommand(Has(c, "on")));
+                    Write(mGenerator.GetNegativeCommand(Has(c, "on")));
                     break;
                 case "invert":
-                    Write(mGenerator.GetBoldCommand(Has(c, "on")));
+                    Write(mGenerator.GetUpsideDownCommand(Has(c, "on")));
                     break;
                 case "magnify":
                 case "mag":
@@ -115,11 +115,11 @@ namespace MivaDex.StarDocumentMarkup.Documents {
                     mFontMetrics = mGenerator.GetFontMetrics(font);
                     break;
                 case "plain":
-                    Write(mGenerator.GetMarginCommand(0));
-                    Write(mGenerator.GetLeftMarginCommand(0));
-                    Write(mGenerator.GetIndentCommand(0));
-                    Write(mGenerator.GetUnderlineCommand(false));
-                    Write(mGenerator.GetBoldCommand(false));
+                    Write(mGenerator.GetBoldCommand(0));
+                    Write(mGenerator.GetUnderlineCommand(0));
+                    Write(mGenerator.GetUpperlineCommand(0));
+                    Write(mGenerator.GetNegativeCommand(false));
+                    Write(mGenerator.GetUpsideDownCommand(false));
                     Magnify(1, 1);
                     break;
                 case "linespacing":
@@ -154,7 +154,7 @@ namespace MivaDex.StarDocumentMarkup.Documents {
                     int scale = IntValue(c, 1, "scale", "s");
                     string key = Value(c, "key", "id");
                     if (key != null) {
-                        Block(mGenerator.GetStringCommand(key, IntValue(c, scale, "sw"), IntValue(c, scale, "sh")));
+                        Block(mGenerator.GetLogoCommand(key, IntValue(c, scale, "sw"), IntValue(c, scale, "sh")));
                     }
                     break;
                 case "barcode":
@@ -168,7 +168,7 @@ namespace MivaDex.StarDocumentMarkup.Documents {
         }
 
         private void Magnify(int width, int height) {
-            Write(mGenerator.GetCursorPositionCommand(width, height));
+            Write(mGenerator.GetCharacterExpansionCommand(width, height));
             mMagnifyWidth = Math.Max(1, width);
         }
 
@@ -201,13 +201,13 @@ namespace MivaDex.StarDocumentMarkup.Documents {
                 NewLine();
             }
             if (mColumnIndent > 0) {
-                Write(mGenerator.GetPrintSpeedCommand(mColumnIndent));
+                Write(mGenerator.GetRelativePositionCommand(mColumnIndent));
             }
             WriteText(left);
             if (!fits(left)) {
                 NewLine();
             }
-            Write(mGenerator.GetPrintDensityCommand(Math.Max(0, mOptions.DeviceWidth - rightWidth)));
+            Write(mGenerator.GetAbsolutePositionCommand(Math.Max(0, mOptions.DeviceWidth - rightWidth)));
             WriteText(right);
             mLineWidth = mOptions.DeviceWidth;
         }
@@ -301,7 +301,7 @@ namespace MivaDex.StarDocumentMarkup.Documents {
                     level == "l" ? QrErrorCorrectionLevel.ecL : level == "q" ? QrErrorCorrectionLevel.ecQ : level == "h" ? QrErrorCorrectionLevel.ecH : QrErrorCorrectionLevel.ecM,
                     IntValue(c, 3, "cell", "c"), Encoding.UTF8.GetBytes(data), false));
             } else if (type == "pdf417") {
-                Block(mGenerator.GetBitmapCommand(ImageSizeMode.sizeFixed, IntValue(c, 0, "columns"), IntValue(c, 0, "rows"),
+                Block(mGenerator.GetPdf417Command(ImageSizeMode.sizeFixed, IntValue(c, 0, "columns"), IntValue(c, 0, "rows"),
                     IntValue(c, 1, "ecc"), IntValue(c, 2, "module"), IntValue(c, 3, "aspect"), Encoding.UTF8.GetBytes(data)));
             } else if (BarcodeTypes.TryGetValue(type, out symbology)) {
                 int height = Length(Value(c, "height", "h") ?? "10mm", mOptions.VerticalResolution);
@@ -349,12 +349,12 @@ namespace MivaDex.StarDocumentMarkup.Documents {
                 NewLine();
                 return;
             }
-            Write(mGenerator.GetCrLfCommand(1));
+            Write(mGenerator.GetSpacesCommand(1));
             mLineWidth += width;
         }
 
         private void NewLine() {
-            Write(mGenerator.GetDefaultSettingsCommand());
+            Write(mGenerator.GetNewLineCommand());
             mLineWidth = 0;
         }
 
