@@ -33,22 +33,22 @@ class CommandGenerator : ICommandBuilder
     }
 
     /// <summary>
-    /// The third byte maps the two flags to a cut mode: both gives 2, control only 3, actuation
+    /// The third byte maps the two flags to a cut mode: both gives 2, feed only 3, full cut
     /// only 0, neither 1.
     /// </summary>
-    public virtual byte[] GetCutCommand(bool control, bool actuation)
+    public virtual byte[] GetCutCommand(bool feedToCutter, bool fullCut)
     {
         byte[] commands = { 0x1b, 0x64, 0x00 };
 
-        if (control && actuation)
+        if (feedToCutter && fullCut)
         {
             commands[2] = 0x02;
         }
-        else if (control)
+        else if (feedToCutter)
         {
             commands[2] = 0x03;
         }
-        else if (actuation)
+        else if (fullCut)
         {
             commands[2] = 0x00;
         }
@@ -274,30 +274,31 @@ class CommandGenerator : ICommandBuilder
     }
 
     /// <summary>
-    /// Returns a quiet zone value from fixed tables keyed on symbology, the two lengths and the
-    /// nonprintable flag. Any combination not covered falls back to 1.
+    /// Returns the mode byte that selects the module widths, from fixed tables keyed on symbology,
+    /// the module and wide module widths and the nonprintable flag. Any combination not covered
+    /// falls back to 1.
     /// </summary>
-    private byte GetQuietZoneHorizontal(BarcodeType type, int characterLength, int characterLengthOnPrintingOneLine, bool nonprintableCharactersExist) {
+    private byte GetBarcodeMode(BarcodeType type, int module, int wideModule, bool nonprintableCharactersExist) {
 
         if (type == BarcodeType.UPCE || type == BarcodeType.UPCA || type == BarcodeType.EAN8 || type == BarcodeType.EAN13 || type == BarcodeType.Code128 || type == BarcodeType.Code93) {
             if (nonprintableCharactersExist == false) {
-                if (characterLength <= 2) {
+                if (module <= 2) {
                     return 1;
-                } else if (characterLength >= 4) {
+                } else if (module >= 4) {
                     return 3;
                 } else {
                     return 2;
                 }
             } else {
-                if (characterLength <= 2) {
+                if (module <= 2) {
                     return 1;
-                } else if (characterLength == 3) {
+                } else if (module == 3) {
                     return 2;
-                } else if (characterLength == 4) {
+                } else if (module == 4) {
                     return 3;
-                } else if (characterLength == 5) {
+                } else if (module == 5) {
                     return 4;
-                } else if (characterLength >= 6) {
+                } else if (module >= 6) {
                     return 5;
                 } else {
                     return 2;
@@ -306,80 +307,80 @@ class CommandGenerator : ICommandBuilder
         }
 
         if (type == BarcodeType.Code39 || type == BarcodeType.NW7) {
-            if (characterLength <= 2) {
-                if (characterLengthOnPrintingOneLine <= 4) {
+            if (module <= 2) {
+                if (wideModule <= 4) {
                     return 7;
-                } else if (characterLengthOnPrintingOneLine == 5) {
+                } else if (wideModule == 5) {
                     return 4;
                 } else {
                     return 1;
                 }
-            } else if (characterLength == 3) {
-                if (characterLengthOnPrintingOneLine <= 6) {
+            } else if (module == 3) {
+                if (wideModule <= 6) {
                     return 8;
-                } else if ((characterLengthOnPrintingOneLine > 6) && (characterLengthOnPrintingOneLine <= 8)) {
+                } else if ((wideModule > 6) && (wideModule <= 8)) {
                     return 5;
-                } else if (characterLengthOnPrintingOneLine >= 9) {
+                } else if (wideModule >= 9) {
                     return 2;
                 }
-            } else if (characterLength >= 4) {
+            } else if (module >= 4) {
                 if (nonprintableCharactersExist == false) {
-                    if (characterLengthOnPrintingOneLine <= 9) {
+                    if (wideModule <= 9) {
                         return 9;
-                    } else if ((characterLengthOnPrintingOneLine > 9) && (characterLengthOnPrintingOneLine <= 11)) {
+                    } else if ((wideModule > 9) && (wideModule <= 11)) {
                         return 6;
-                    } else if (characterLengthOnPrintingOneLine >= 12) {
+                    } else if (wideModule >= 12) {
                         return 3;
                     }
                 } else {
-                    if (characterLength == 4) {
-                        if (characterLengthOnPrintingOneLine <= 9) {
+                    if (module == 4) {
+                        if (wideModule <= 9) {
                             return 9;
-                        } else if ((characterLengthOnPrintingOneLine > 9) && (characterLengthOnPrintingOneLine <= 11)) {
+                        } else if ((wideModule > 9) && (wideModule <= 11)) {
                             return 6;
-                        } else if (characterLengthOnPrintingOneLine >= 12) {
+                        } else if (wideModule >= 12) {
                             return 3;
                         }
-                    } else if (characterLength == 5) {
-                        if (characterLengthOnPrintingOneLine <= 10) {
+                    } else if (module == 5) {
+                        if (wideModule <= 10) {
                             return 12;
-                        } else if ((characterLengthOnPrintingOneLine > 10) && (characterLengthOnPrintingOneLine <= 14)) {
+                        } else if ((wideModule > 10) && (wideModule <= 14)) {
                             return 11;
-                        } else if (characterLengthOnPrintingOneLine >= 15) {
+                        } else if (wideModule >= 15) {
                             return 10;
                         }
-                    } else if (characterLength >= 6) {
-                        if (characterLengthOnPrintingOneLine <= 12) {
+                    } else if (module >= 6) {
+                        if (wideModule <= 12) {
                             return 15;
-                        } else if ((characterLengthOnPrintingOneLine > 12) && (characterLengthOnPrintingOneLine <= 17)) {
+                        } else if ((wideModule > 12) && (wideModule <= 17)) {
                             return 14;
-                        } else if (characterLengthOnPrintingOneLine >= 18) {
+                        } else if (wideModule >= 18) {
                             return 13;
                         }
                     }
                 }
             }
         } else if (type == BarcodeType.ITF) {
-            if (characterLength <= 2) {
-                if (characterLengthOnPrintingOneLine <= 4) {
+            if (module <= 2) {
+                if (wideModule <= 4) {
                     return 4;
-                } else if (characterLengthOnPrintingOneLine == 5) {
+                } else if (wideModule == 5) {
                     return 1;
                 } else {
                     return 7;
                 }
-            } else if (characterLength == 3) {
+            } else if (module == 3) {
                 return 8;
-            } else if ((characterLength >= 4) && (characterLength <= 5)) {
-                if (characterLengthOnPrintingOneLine <= 9) {
+            } else if ((module >= 4) && (module <= 5)) {
+                if (wideModule <= 9) {
                     return 5;
-                } else if ((characterLengthOnPrintingOneLine >= 10) && (characterLengthOnPrintingOneLine <= 11)) {
+                } else if ((wideModule >= 10) && (wideModule <= 11)) {
                     return 2;
                 } else {
                     return 9;
                 }
-            } else if (characterLength >= 6) {
-                if (characterLengthOnPrintingOneLine <= 14) {
+            } else if (module >= 6) {
+                if (wideModule <= 14) {
                     return 6;
                 } else {
                     return 3;
@@ -394,8 +395,8 @@ class CommandGenerator : ICommandBuilder
                                             string barcodeData,
                                             int barcodeHeight,
                                             bool performsHRIBarcodeExpression,
-                                            int characterLengthOnPrintingOneLine,
-                                            int heightPerOneDot,
+                                            int module,
+                                            int wideModule,
                                             bool nonprintedCharactersExist) {
 
         byte functionTypeOfHRIBarcodeExpression = 0x01;
@@ -409,9 +410,7 @@ class CommandGenerator : ICommandBuilder
         // define commands
         byte n1 = GetSymbology(type);
         byte n2 = functionTypeOfHRIBarcodeExpression;
-        // The quiet zone is computed from characterLengthOnPrintingOneLine and heightPerOneDot,
-        // passed in that order as its two length arguments.
-        byte n3 = GetQuietZoneHorizontal(type, characterLengthOnPrintingOneLine, heightPerOneDot, nonprintedCharactersExist);
+        byte n3 = GetBarcodeMode(type, module, wideModule, nonprintedCharactersExist);
         byte n4 = (byte)(barcodeHeight);
 
         // The height is a single byte, so values above 255 are capped here; negative heights are
@@ -448,16 +447,16 @@ class CommandGenerator : ICommandBuilder
         return commands;
     }
 
-    public virtual byte[] GetFontCommand(string data) {
-        byte onOffMediaRecovery = 0x00;
+    public virtual byte[] GetFontCommand(string typeface) {
+        byte font = 0x00;
 
         // A font name other than "a" or "b" leaves the value at 0, the same as "a".
-        if (data.ToLower() == "a") {
-            onOffMediaRecovery = 0x00;
-        } else if (data.ToLower() == "b") {
-            onOffMediaRecovery = 0x01;
+        if (typeface.ToLower() == "a") {
+            font = 0x00;
+        } else if (typeface.ToLower() == "b") {
+            font = 0x01;
         }
-        return new byte[] { 0x1b, 0x69, 0x00, 0x00, 0x1b, 0x1e, 0x46, onOffMediaRecovery };
+        return new byte[] { 0x1b, 0x69, 0x00, 0x00, 0x1b, 0x1e, 0x46, font };
     }
 
     public virtual byte[] GetAbsolutePositionCommand(int position) {
@@ -485,25 +484,25 @@ class CommandGenerator : ICommandBuilder
         return new byte[0];
     }
 
-    public virtual byte[] GetQrCodeCommand(QrModel module,
+    public virtual byte[] GetQrCodeCommand(QrModel model,
                                            QrErrorCorrectionLevel level,
-                                           int horizontalCodeWordCount,
+                                           int cellSize,
                                            byte[] data,
                                            bool performerFormat) {
 
         MemoryStream outputBuffer = new MemoryStream(30 + data.Length);
 
         byte[] setModel = new byte[]{ 0x1B, 0x1D, 0x79, 0x53, 0x30,
-                                      GetPdfModel(module) };
+                                      GetQrModel(model) };
         outputBuffer.Write(setModel, 0, setModel.Length);
 
         byte[] setErrorCorrectionLevel = new byte[]{ 0x1B, 0x1D, 0x79, 0x53, 0x31,
-                                                     GetPdfErrorCorrectionLevel(level) };
+                                                     GetQrErrorCorrectionLevel(level) };
         outputBuffer.Write(setErrorCorrectionLevel, 0, setErrorCorrectionLevel.Length);
 
-        byte[] setHorizontalCodeWordCount = new byte[]{ 0x1B, 0x1D, 0x79, 0x53, 0x32,
-                                                        GetPdfHorizontalCodeWordCount(horizontalCodeWordCount, performerFormat) };
-        outputBuffer.Write(setHorizontalCodeWordCount, 0, setHorizontalCodeWordCount.Length);
+        byte[] setCellSize = new byte[]{ 0x1B, 0x1D, 0x79, 0x53, 0x32,
+                                         GetQrCellSize(cellSize, performerFormat) };
+        outputBuffer.Write(setCellSize, 0, setCellSize.Length);
 
         // The data length is sent little-endian in two bytes, so data over 65535 bytes gives a
         // wrong length.
@@ -519,7 +518,7 @@ class CommandGenerator : ICommandBuilder
         return outputBuffer.ToArray();
     }
 
-    private byte GetPdfModel(QrModel model) {
+    private byte GetQrModel(QrModel model) {
 
         switch (model) {
             case QrModel.model1:
@@ -532,7 +531,7 @@ class CommandGenerator : ICommandBuilder
         }
     }
 
-    private byte GetPdfErrorCorrectionLevel(QrErrorCorrectionLevel level) {
+    private byte GetQrErrorCorrectionLevel(QrErrorCorrectionLevel level) {
 
         switch (level) {
             case QrErrorCorrectionLevel.ecL:
@@ -549,10 +548,10 @@ class CommandGenerator : ICommandBuilder
     }
 
     /// <summary>
-    /// Clamps the column count to 1..8, or 1..12 when performerFormat is set; 20 gives 8 or 12
+    /// Clamps the cell size to 1..8, or 1..12 when performerFormat is set; 20 gives 8 or 12
     /// respectively.
     /// </summary>
-    private byte GetPdfHorizontalCodeWordCount(int count, Boolean performerFormat) {
+    private byte GetQrCellSize(int count, Boolean performerFormat) {
 
         if (count <= 1) {
             return 1;
@@ -570,8 +569,8 @@ class CommandGenerator : ICommandBuilder
         }
     }
 
-    public byte[] GetCharacterEncodingCommand(CharacterEncoding regioncode) {
-        switch (regioncode) {
+    public byte[] GetCharacterEncodingCommand(CharacterEncoding encoding) {
+        switch (encoding) {
             case CharacterEncoding.utf8:
                 return new byte[] { 27, 0x1D, 0x29, 0x55, 0x02, 0x00, 0x30, 0x01,
                                     27, 0x1D, 0x29, 0x55, 0x02, 0x00, 0x40, 0x00 };
@@ -592,21 +591,21 @@ class CommandGenerator : ICommandBuilder
         }
     }
 
-    public virtual byte[] GetPdf417Command(ImageSizeMode imageType,
-                                           int level,
-                                           int modulusLength,
-                                           int cellSize,
-                                           int maxModulus,
-                                           int storedData,
+    public virtual byte[] GetPdf417Command(ImageSizeMode sizeMode,
+                                           int columns,
+                                           int rows,
+                                           int ecc,
+                                           int module,
+                                           int aspect,
                                            byte[] data) {
 
         // define resulting command buffer
         MemoryStream outputBuffer = new MemoryStream(32 + data.Length + 4); // add the length for 'print' command
 
         // define commands
-        byte n2 = (byte)(imageType != 0 ? 1 : 0);
-        byte n3 = (byte)(modulusLength);
-        byte n4 = (byte)(level);
+        byte n2 = (byte)(sizeMode != 0 ? 1 : 0);
+        byte n3 = (byte)(rows);
+        byte n4 = (byte)(columns);
 
         // A nonzero mode with both size fields 0 is replaced by mode 0 with values 1 and 2.
         if ((n2 == 1) && (n3 == 0) && (n4 == 0)) {
@@ -635,11 +634,11 @@ class CommandGenerator : ICommandBuilder
             }
         }
 
-        byte[] qrSelectSet = { 0x1B, 0x1D, 0x78, 0x53, 0x30, n2, n3, n4 };
-        outputBuffer.Write(qrSelectSet, 0, 8);
+        byte[] pdf417SelectSize = { 0x1B, 0x1D, 0x78, 0x53, 0x30, n2, n3, n4 };
+        outputBuffer.Write(pdf417SelectSize, 0, 8);
 
         // define commands
-        byte n5 = (byte)(cellSize);
+        byte n5 = (byte)(ecc);
 
         // Values are cast to byte before clamping, so inputs above 255 wrap first and may pass the
         // check; 260 becomes 4.
@@ -647,11 +646,11 @@ class CommandGenerator : ICommandBuilder
             n5 = 8;
         }
 
-        byte[] qrSelectCellSize = { 0x1B, 0x1D, 0x78, 0x53, 0x31, n5 };
-        outputBuffer.Write(qrSelectCellSize, 0, 6);
+        byte[] pdf417SelectEcc = { 0x1B, 0x1D, 0x78, 0x53, 0x31, n5 };
+        outputBuffer.Write(pdf417SelectEcc, 0, 6);
 
         // define commands
-        byte n6 = (byte)(maxModulus);
+        byte n6 = (byte)(module);
 
         if (n6 < 1) {
             n6 = 1;
@@ -659,11 +658,11 @@ class CommandGenerator : ICommandBuilder
             n6 = 10;
         }
 
-        byte[] qrSelectMaxModulus = { 0x1B, 0x1D, 0x78, 0x53, 0x32, n6 };
-        outputBuffer.Write(qrSelectMaxModulus, 0, 6);
+        byte[] pdf417SelectModule = { 0x1B, 0x1D, 0x78, 0x53, 0x32, n6 };
+        outputBuffer.Write(pdf417SelectModule, 0, 6);
 
         // define commands
-        byte n7 = (byte)(storedData);
+        byte n7 = (byte)(aspect);
 
         if (n7 < 1) {
             n7 = 1;
@@ -671,20 +670,20 @@ class CommandGenerator : ICommandBuilder
             n7 = 10;
         }
 
-        byte[] qrSelectStoredData = { 0x1B, 0x1D, 0x78, 0x53, 0x33, n7 };
-        outputBuffer.Write(qrSelectStoredData, 0, 6);
+        byte[] pdf417SelectAspect = { 0x1B, 0x1D, 0x78, 0x53, 0x33, n7 };
+        outputBuffer.Write(pdf417SelectAspect, 0, 6);
 
         // compute pL and pH for sending data
         byte pL = (byte)(data.Length % 256);
         byte pH = (byte)(data.Length / 256);
 
-        byte[] qrSendData = { 0x1B, 0x1D, 0x78, 0x44, pL, pH };
-        outputBuffer.Write(qrSendData, 0, 6);
+        byte[] pdf417SendData = { 0x1B, 0x1D, 0x78, 0x44, pL, pH };
+        outputBuffer.Write(pdf417SendData, 0, 6);
 
         outputBuffer.Write(data, 0, data.Length);
 
-        byte[] qrPrint = { 0x1B, 0x1D, 0x78, 0x50 };
-        outputBuffer.Write(qrPrint, 0, 4);
+        byte[] pdf417Print = { 0x1B, 0x1D, 0x78, 0x50 };
+        outputBuffer.Write(pdf417Print, 0, 4);
 
         return outputBuffer.ToArray();
     }
@@ -702,31 +701,31 @@ class CommandGenerator : ICommandBuilder
 
 
     /// <summary>
-    /// Types 0 and 1 (and below) send a timed buzzer command, type 2 a single-byte signal, and
-    /// other types nothing.
+    /// Drawers 0 and 1 (and below) get a timed pulse command, drawer 2 a single-byte signal, and
+    /// other drawers nothing.
     /// </summary>
-    public byte[] GetOpenCashDrawerCommand(int type, int time, int number) {
+    public byte[] GetOpenCashDrawerCommand(int drawerNumber, int onTime, int offTime) {
 
-        if (type <= 1) {
-            // Time and count are given in tens, so 250 becomes 25. Each is clamped to 1..127; the
+        if (drawerNumber <= 1) {
+            // On and off times are given in tens, so 250 becomes 25. Each is clamped to 1..127; the
             // byte cast comes before the clamp, so values of 2560 or more wrap.
-            byte usTime = (byte)(time / 10);
-            byte usNumber = (byte)(number / 10);
+            byte usOnTime = (byte)(onTime / 10);
+            byte usOffTime = (byte)(offTime / 10);
 
-            if (usTime < 1) {
-                usTime = 1;
-            } else if (usTime > 0x7F) {
-                usTime = 0x7F;
+            if (usOnTime < 1) {
+                usOnTime = 1;
+            } else if (usOnTime > 0x7F) {
+                usOnTime = 0x7F;
             }
 
-            if (usNumber < 1) {
-                usNumber = 1;
-            } else if (usNumber > 0x7F) {
-                usNumber = 0x7F;
+            if (usOffTime < 1) {
+                usOffTime = 1;
+            } else if (usOffTime > 0x7F) {
+                usOffTime = 0x7F;
             }
 
-            return new byte[] { 0x1B, 0x07, usTime, usNumber, 0x07 };
-        } else if (type == 2) {
+            return new byte[] { 0x1B, 0x07, usOnTime, usOffTime, 0x07 };
+        } else if (drawerNumber == 2) {
             return new byte[] { 0x1A };
         } else {
             return new byte[0];
@@ -751,10 +750,10 @@ class CommandGenerator : ICommandBuilder
         }
     }
 
-    public byte[] GetBuzzerCommand(int type, int radiusOfPaper, int startOfCutting, int endOfCutting) {
+    public byte[] GetBuzzerCommand(int type, int count, int onTime, int offTime) {
 
-        // A radius of 0 or less disables the command entirely.
-        if (radiusOfPaper <= 0) {
+        // A count of 0 or less disables the command entirely.
+        if (count <= 0) {
             return new byte[0];
         }
 
@@ -766,43 +765,43 @@ class CommandGenerator : ICommandBuilder
             commandType = 2;
         }
 
-        if (startOfCutting < 0) {
-            startOfCutting = 0;
-        } else if (startOfCutting > 5100) {
-            startOfCutting = 5100;
+        if (onTime < 0) {
+            onTime = 0;
+        } else if (onTime > 5100) {
+            onTime = 5100;
         }
 
-        if (endOfCutting < 0) {
-            endOfCutting = 0;
-        } else if (endOfCutting > 5100) {
-            endOfCutting = 5100;
+        if (offTime < 0) {
+            offTime = 0;
+        } else if (offTime > 5100) {
+            offTime = 5100;
         }
 
         // The clamped range 0..5100 divided by 20 gives 0..255, exactly one byte; 1000 becomes 50.
-        byte tmpStartOfCutting = (byte)(startOfCutting / 20);
-        byte tmpEndOfCutting = (byte)(endOfCutting / 20);
+        byte tmpOnTime = (byte)(onTime / 20);
+        byte tmpOffTime = (byte)(offTime / 20);
 
-        byte tmpRadiusOfPaper = (byte)radiusOfPaper;
-        if (tmpRadiusOfPaper < 1) {
-            tmpRadiusOfPaper = 1;
+        byte tmpCount = (byte)count;
+        if (tmpCount < 1) {
+            tmpCount = 1;
         }
 
-        if (tmpRadiusOfPaper > 20) {
-            tmpRadiusOfPaper = 20;
+        if (tmpCount > 20) {
+            tmpCount = 20;
         }
 
         return new byte[] {
-                   0x1b, 0x1d, 0x19, 0x11, commandType, tmpStartOfCutting, tmpEndOfCutting,
-                   0x1b, 0x1d, 0x19, 0x12, commandType, tmpRadiusOfPaper, 0x00,
+                   0x1b, 0x1d, 0x19, 0x11, commandType, tmpOnTime, tmpOffTime,
+                   0x1b, 0x1d, 0x19, 0x12, commandType, tmpCount, 0x00,
                };
     }
 
-    public byte[] GetPaperPresentStatusCommand(int duration) {
-        return new byte[] { 0x1b, 0x16, 0x14, (byte)duration };
+    public byte[] GetPaperPresentStatusCommand(int paperPresentStatus) {
+        return new byte[] { 0x1b, 0x16, 0x14, (byte)paperPresentStatus };
     }
 
-    public byte[] GetHoldPrintCommand(int feed) {
-        return new byte[] { 0x1b, 0x16, 0x13, (byte)feed };
+    public byte[] GetHoldPrintCommand(int holdPrintOnOff) {
+        return new byte[] { 0x1b, 0x16, 0x13, (byte)holdPrintOnOff };
     }
 
     public byte[] GetLineSpacingCommand(LineSpacing spacing) {

@@ -197,9 +197,9 @@ class LinematrixCommandGenerator : CommandGenerator
         return outputBuffer.ToArray();
     }
 
-    public override byte[] GetFontCommand(string data) {
+    public override byte[] GetFontCommand(string typeface) {
         byte[] commands = null;
-        switch (data.ToLower()) {
+        switch (typeface.ToLower()) {
             case "b":
                 commands = new byte[] { 0x1b, 0x4d };
                 break;
@@ -218,17 +218,17 @@ class LinematrixCommandGenerator : CommandGenerator
                                              string barcodeData,
                                              int barcodeHeight,
                                              Boolean performsHRIBarcodeExpression,
-                                             int characterLengthOnPrintingOneLine,
-                                             int heightPerOneDot,
+                                             int module,
+                                             int wideModule,
                                              Boolean nonprintedCharactersExist) {
 
         // not supported
         return new byte[0];
     }
 
-    public override byte[] GetQrCodeCommand(QrModel module,
+    public override byte[] GetQrCodeCommand(QrModel model,
                                             QrErrorCorrectionLevel level,
-                                            int horizontalCodeWordCount,
+                                            int cellSize,
                                             byte[] data,
                                             bool performerFormat) {
 
@@ -236,12 +236,12 @@ class LinematrixCommandGenerator : CommandGenerator
         return new byte[0];
     }
 
-    public override byte[] GetPdf417Command(ImageSizeMode imageType,
-                                            int level,
-                                            int modulusLength,
-                                            int cellSize,
-                                            int maxModulus,
-                                            int storedData,
+    public override byte[] GetPdf417Command(ImageSizeMode sizeMode,
+                                            int columns,
+                                            int rows,
+                                            int ecc,
+                                            int module,
+                                            int aspect,
                                             byte[] data) {
 
         // not supported

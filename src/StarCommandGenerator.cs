@@ -57,14 +57,14 @@ internal class EscPosCommandGenerator : ICommandBuilder
 		}
 	}
 
-	public byte[] GetCutCommand(bool isFeed, bool isCut)
+	public byte[] GetCutCommand(bool feedToCutter, bool fullCut)
 	{
 		byte[] cutOutput = { 0x1d, (byte)'V', 0x00 };
 		// Feed variants add a fourth byte; the plain variants replace the third byte with ASCII
 		// '0' or '1'.
-		if (isFeed && isCut) cutOutput = new byte[] { 0x1d, (byte)'V', (byte)'A', 0x00 };
-		else if (isFeed) cutOutput = new byte[] { 0x1d, (byte)'V', (byte)'B', 0x00 };
-		else if (isCut) cutOutput[2] = (byte)'0';
+		if (feedToCutter && fullCut) cutOutput = new byte[] { 0x1d, (byte)'V', (byte)'A', 0x00 };
+		else if (feedToCutter) cutOutput = new byte[] { 0x1d, (byte)'V', (byte)'B', 0x00 };
+		else if (fullCut) cutOutput[2] = (byte)'0';
 		else cutOutput[2] = (byte)'1';
 		return cutOutput;
 	}
