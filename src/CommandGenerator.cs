@@ -193,7 +193,7 @@ class CommandGenerator : ICommandBuilder
         // Band count, rounded up: a height of 50 gives 3 bands, or 72 rows, and rows past the
         // image height are sent blank.
         int yH = (img.Height + 23) / 24;   //round to a multiple of 24
-        byte[] bitImageCommand = { 0x1b, (byte)0x6B, xL, (byte)0x00 };
+        byte[] bitImageCommand = { 0x1b, 0x6B, xL, 0x00 };
         byte[] imageLine = new byte[xL];
 
         // loop through for each block of 24 lines.
@@ -232,7 +232,7 @@ class CommandGenerator : ICommandBuilder
 
                         // Pixels darker than mid grey print as dots; the leftmost pixel goes in
                         // the most significant bit. Alpha is ignored.
-                        if (val < (byte)128)
+                        if (val < 128)
                         {
                             imageLine[x] |= (byte)(0x80 >> lastBit);
                         }
@@ -416,7 +416,7 @@ class CommandGenerator : ICommandBuilder
         // The height is a single byte, so values above 255 are capped here; negative heights are
         // not checked and wrap on the cast.
         if (barcodeHeight > 255) {
-            n4 = (byte)(255);
+            n4 = 255;
         }
 
         byte[] barcodeCommand = { 0x1b, 0x62, n1, n2, n3, n4 };

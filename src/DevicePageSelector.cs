@@ -26,8 +26,7 @@ class DevicePageSelector
 		// out of the list.
 		try
 		{
-			var s = new CodePageEncoder(codePage);
-			mDevicePages.Add(s);
+			mDevicePages.Add(new CodePageEncoder(codePage));
 		}
 		catch
 		{
@@ -87,9 +86,9 @@ class DevicePageSelector
 
 internal class CodePageEncoder
 {
-	internal CodePageEncoder(CharacterEncoding mCodePage)
+	internal CodePageEncoder(CharacterEncoding codePage)
 	{
-		this.mCodePage = mCodePage;
+		this.mCodePage = codePage;
 
 		switch (this.mCodePage)
 		{

@@ -161,7 +161,7 @@ class LinematrixCommandGenerator : CommandGenerator
         // high wrap.
         byte xL = (byte)(img.Width);
         byte yH = (byte)((img.Height + 7) / 8);   //round to a multiple of 8
-        byte[] bitImageCommand = { 0x1b, (byte)0x4B, xL, (byte)0x00 };
+        byte[] bitImageCommand = { 0x1b, 0x4B, xL, 0x00 };
 
         // loop through for each block of 8 lines.
         for (int y = 0; y < yH; y++)
@@ -184,7 +184,7 @@ class LinematrixCommandGenerator : CommandGenerator
                     Rgba32 pixel = img[x, y*8+lastBit];
                     byte val = (byte)((pixel.R + pixel.G + pixel.B) / 3); // Greyscale average.
 
-                    if (val < (byte)128)
+                    if (val < 128)
                     {
                         imgByte |= (byte)(0x80 >> lastBit);
                     }

@@ -129,13 +129,13 @@ internal class MarkupCommand
 internal class MarkupParser
 {
 	/// <summary>
-	/// consumedLength is the count of trailing characters left unparsed because the last token was
+	/// unparsedLength is the count of trailing characters left unparsed because the last token was
 	/// incomplete, not the count parsed; it stays 0 when everything was tokenized.
 	/// </summary>
-	public static List<MarkupToken> ParseTokens(string input, out int consumedLength)
+	public static List<MarkupToken> ParseTokens(string input, out int unparsedLength)
 	{
 		List<MarkupToken> tokenizedMarkups = new List<MarkupToken>();
-		consumedLength = 0;
+		unparsedLength = 0;
 
 		int position = 0;
 		// Each pass reads one token, and the loop stops early at an incomplete one so a caller can
@@ -149,7 +149,7 @@ internal class MarkupParser
 			// can't mark the last inclompete marked as complete.
 			if (markup.type == MarkupType.incomplete)
 			{
-				consumedLength = input.Length - position;
+				unparsedLength = input.Length - position;
 				break;
 			}
 
@@ -589,7 +589,7 @@ internal class MarkupParser
 	/// <summary>
 	/// True when the text of the tokens holds any of the given variables written as ${name}.
 	/// </summary>
-	static bool HasPrintableunit(List<MarkupToken> markups, List<string> templateVariables)
+	static bool HasPrintableUnit(List<MarkupToken> markups, List<string> templateVariables)
 	{
 		bool hasPrintableUnit = false;
 		string reference = ToText(markups);
@@ -656,7 +656,7 @@ internal class MarkupParser
 						c.command.ToLower() == "lf")
 					{
 						newTokenizedBlocks.Add(new Tuple<List<MarkupToken>, bool>(newTokenizedMarkups,
-							HasPrintableunit(newTokenizedMarkups, singleTemplateVariables)));
+							HasPrintableUnit(newTokenizedMarkups, singleTemplateVariables)));
 						newTokenizedMarkups = new List<MarkupToken>();
 					}
 				}
@@ -664,7 +664,7 @@ internal class MarkupParser
 
 			// The tokens after the last line break form a final block, which may be empty.
 			newTokenizedBlocks.Add(new Tuple<List<MarkupToken>, bool>(newTokenizedMarkups,
-				HasPrintableunit(newTokenizedMarkups, singleTemplateVariables)));
+				HasPrintableUnit(newTokenizedMarkups, singleTemplateVariables)));
 		}
 		return newTokenizedBlocks;
 	}

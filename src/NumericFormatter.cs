@@ -29,12 +29,12 @@ internal class NumericFormatter
 			}
 
 			string[] symbolStrs = new string[] { "#", "l" };
-			bool hasNonZeroSymbol = false;
+			bool hasAlternateForm = false;
 			foreach (string symbolStr in symbolStrs)
 			{
 				if (symbolStr.Equals("#") && numberFormatSpecifier.Contains(symbolStr))
 				{
-					hasNonZeroSymbol = true;
+					hasAlternateForm = true;
 				}
 				// '#' and 'l' are removed before the call to PrintfFormat. '#' is instead shown by
 				// prefixing "0x"/"0X" literally for hex types.
@@ -51,7 +51,7 @@ internal class NumericFormatter
 			}
 			else if (type.Equals("x"))
 			{
-				if (hasNonZeroSymbol)
+				if (hasAlternateForm)
 				{
 					numberFormatSpecifier = "0x" + numberFormatSpecifier;
 				}
@@ -59,7 +59,7 @@ internal class NumericFormatter
 			}
 			else if (type.Equals("X"))
 			{
-				if (hasNonZeroSymbol)
+				if (hasAlternateForm)
 				{
 					numberFormatSpecifier = "0X" + numberFormatSpecifier;
 				}
@@ -79,7 +79,7 @@ internal class NumericFormatter
 			}
 			else if (type.Equals("lx"))
 			{
-				if (hasNonZeroSymbol)
+				if (hasAlternateForm)
 				{
 					numberFormatSpecifier = "0x" + numberFormatSpecifier;
 				}
@@ -87,7 +87,7 @@ internal class NumericFormatter
 			}
 			else if (type.Equals("lX"))
 			{
-				if (hasNonZeroSymbol)
+				if (hasAlternateForm)
 				{
 					numberFormatSpecifier = "0X" + numberFormatSpecifier;
 				}
@@ -99,7 +99,7 @@ internal class NumericFormatter
 			}
 			else if (type.Equals("lf"))
 			{
-				res = PrintfFormat.SprintF(numberFormatSpecifier, System.Convert.ToDouble(arg_d));
+				res = PrintfFormat.SprintF(numberFormatSpecifier, arg_d);
 			}
 			else
 			{

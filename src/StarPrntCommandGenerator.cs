@@ -92,7 +92,7 @@ class StarPrntCommandGenerator : CommandGenerator
                     Rgba32 pixel = img[imgX + lastBit, y];
                     byte val = (byte)((pixel.R + pixel.G + pixel.B) / 3); // Greyscale average.
 
-                    if (val < (byte)128)
+                    if (val < 128)
                     {
                         imageLine[x] |= (byte)(0x80 >> lastBit);
                     }

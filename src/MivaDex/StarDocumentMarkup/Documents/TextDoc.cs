@@ -183,7 +183,7 @@ namespace MivaDex.StarDocumentMarkup.Documents {
         /// </summary>
         private byte[] StreamToByteArray(Stream inputStream) {
             var results = new MemoryStream();
-            var foo = inputStream.Length;
+            _ = inputStream.Length;
             inputStream.CopyTo(results);
             return results.ToArray();
         }
@@ -214,19 +214,19 @@ namespace MivaDex.StarDocumentMarkup.Documents {
         /// replaced by the encoder's fallback.
         /// </summary>
         private void ProcessNorm(byte[] data, ICommandBuilder commandGenerator, Stream resultStream) {
-            var re = commandGenerator.GetCharacterEncodingCommand(CharacterEncoding.cp1252);
-            resultStream.Write(re, 0, re.Length);
+            var encodingCommand = commandGenerator.GetCharacterEncodingCommand(CharacterEncoding.cp1252);
+            resultStream.Write(encodingCommand, 0, encodingCommand.Length);
             var str = Encoding.UTF8.GetString(data);
             // On .NET Standard, GetEncoding(1252) fails unless this provider is registered first.
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            var data2 = Encoding.GetEncoding(1252).GetBytes(str);
+            var encodedText = Encoding.GetEncoding(1252).GetBytes(str);
 
-            resultStream.Write(data2, 0, data2.Length);
+            resultStream.Write(encodedText, 0, encodedText.Length);
         }
         // The generator's command for using the UTF8 font styles
         private void ProcessUtf8(byte[] data, ICommandBuilder commandGenerator, Stream resultStream) {
-            var re = commandGenerator.GetCharacterEncodingCommand(CharacterEncoding.utf8);
-            resultStream.Write(re, 0, re.Length);
+            var encodingCommand = commandGenerator.GetCharacterEncodingCommand(CharacterEncoding.utf8);
+            resultStream.Write(encodingCommand, 0, encodingCommand.Length);
             // Input bytes are sent as they are, so they must already be UTF-8.
             resultStream.Write(data, 0, data.Length);
         }
