@@ -25,7 +25,7 @@ interface ICommandBuilder {
     byte[] GetInitCommand();
     byte[] GetSpacesCommand(uint count);
     byte[] GetCutCommand(bool feedToCutter, bool fullCut);
-    byte[] GetPaperFeedCommand(uint totalLines);
+    byte[] GetPaperFeedCommand(uint length);
     byte[] GetFeedPositionCommand(FeedStopPosition position);
     /// <summary>
     /// TextDoc passes only "a" or "b".

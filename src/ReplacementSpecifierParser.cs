@@ -32,7 +32,7 @@ class ReplacementSpecifierParser
 			}
 
 			// Find end position
-			int middlePos = 0; /// "Include "${token"'<arg>'}"}"" in <args> because "}" included in strings between "${"  and "}". So, this must be escaped.
+			int escapedBracePos = 0; /// "Include "${token"'<arg>'}"}"" in <args> because "}" included in strings between "${"  and "}". So, this must be escaped.
 			int endPos = 0;
 
 			int escapedEndPos = startPos;
@@ -41,17 +41,17 @@ class ReplacementSpecifierParser
 			// end the specifier.
 			while (true)
 			{
-				middlePos = markupJob.IndexOf("\\}", escapedEndPos + 2);
+				escapedBracePos = markupJob.IndexOf("\\}", escapedEndPos + 2);
 				// "}}"
 				endPos = markupJob.IndexOf("}", escapedEndPos + 2);
-				if (middlePos == -1
-					|| middlePos >= endPos)
+				if (escapedBracePos == -1
+					|| escapedBracePos >= endPos)
 				{
 					break;
 				}
 				else
 				{
-					escapedEndPos = middlePos;
+					escapedEndPos = escapedBracePos;
 				}
 			}
 
