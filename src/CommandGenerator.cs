@@ -15,7 +15,6 @@ using MivaDex.StarDocumentMarkup.Generators.Font;
 /// </summary>
 class CommandGenerator : ICommandBuilder
 {
-    private ConversionOptions mOptions = new ConversionOptions();
     private IFontMetrics mFontAMetrics;
     private IFontMetrics mFontBMetrics;
     internal string[] _emulationTargetNames;

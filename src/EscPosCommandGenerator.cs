@@ -12,7 +12,6 @@ internal class EscPosCommandGenerator : ICommandBuilder
 { 
 	IFontMetrics mFontAMetrics;
 	IFontMetrics mFontBMetrics;
-	ConversionOptions mOptions = new ConversionOptions();
 
 	/// <summary>
 	/// Upper bound a caller may feed in one step; 255 is the largest one-byte count.
